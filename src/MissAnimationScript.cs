@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class MissAnimationScript : MonoBehaviour {
+
+
+    void OnEnable() {
+    }
+
+    void OnDisable() {
+    }
+	
+    public void Disable() {
+        gameObject.SetActive(false);
+        gameObject.transform.localScale = new Vector2(1, 1);
+    }
+}
