@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public enum GameState { MainMenu, Playing, Paused, GameOver }
+
+public delegate void OnStateChangeHandler();
+
 public class GameStateManager {
 
     private static GameStateManager _instance = null;

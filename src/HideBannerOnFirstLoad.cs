@@ -4,7 +4,7 @@ public class HideBannerOnFirstLoad : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		AdmobManager.Instance.HideBanner ();
 	}
 	
 	

@@ -12,7 +12,7 @@ public class InappPurchasesManager : MonoBehaviour {
 		UM_InAppPurchaseManager.OnBillingConnectFinishedAction += OnBillingConnectFinishedAction;
 		SA_Singleton<UM_InAppPurchaseManager>.instance.Init();
 
-		if (SA_Singleton<UM_InAppPurchaseManager>.instance.IsProductPurchased ("removeAds")) {
+		if (SA_Singleton<UM_InAppPurchaseManager>.instance.IsProductPurchased ("RemoveAds")) {
 			DataScript.Instance.RemoveAds ();
 
             removeAdsButton.SetActive(false);
