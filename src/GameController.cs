@@ -25,6 +25,10 @@ public class GameController : MonoBehaviour {
 
         GSM.SetGameState(GameState.Playing);
     }
+
+    void OnDestroy() {
+        GSM.OnStateChange -= this.ProcessWhenGameStateChange;
+    }
 	
 	// Update is called once per frame
 	void Update () {

@@ -11,6 +11,6 @@ public class MissAnimationScript : MonoBehaviour {
 	
     public void Disable() {
         gameObject.SetActive(false);
-        gameObject.transform.localScale = new Vector2(1, 1);
+        gameObject.transform.localScale = new Vector3(1, 1, 1);
     }
 }

@@ -13,10 +13,11 @@ namespace UnityEngine {
     public class Object {
         public string name;
 
-        // A destroyed GameObject leaves play: it is deactivated.
+        // A destroyed GameObject leaves play: it is deactivated, and its scripts get OnDestroy.
         public static void Destroy(Object obj) {
             if (obj is GameObject gameObject) {
                 gameObject.SetActive(false);
+                gameObject.SendMessage("OnDestroy");
             }
         }
 
