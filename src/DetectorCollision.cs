@@ -10,12 +10,12 @@ public class DetectorCollision : MonoBehaviour {
         Instance = this;
     }
 
-    public void DrawRay(Vector2 rayOrigion, Vector2 rayDirection, float length) {
-        Debug.DrawRay(rayOrigion, rayDirection * length, Color.red);
+    public void DrawRay(Vector2 rayOrigin, Vector2 rayDirection, float length) {
+        Debug.DrawRay(rayOrigin, rayDirection * length, Color.red);
     }
 
-    public RaycastHit2D[] DetectedCollision(Vector2 origion, Vector2 direction, float rayLength) {
-        return Physics2D.RaycastAll(origion, direction, rayLength);   
+    public RaycastHit2D[] DetectedCollision(Vector2 origin, Vector2 direction, float rayLength) {
+        return Physics2D.RaycastAll(origin, direction, rayLength);   
     }
 
 

@@ -41,7 +41,7 @@ public class GameController : MonoBehaviour {
 
         Debug.Log("Gamestate change from " + GSM.lastGameState + " to " + GSM.gameState);
 
-        GameState lastGameStaet = GSM.lastGameState;
+        GameState lastGameState = GSM.lastGameState;
 
         GameState gameState = GSM.gameState;
 
@@ -92,7 +92,7 @@ public class GameController : MonoBehaviour {
 
                 Time.timeScale = 1;
 
-                if (lastGameStaet == GameState.Paused) {
+                if (lastGameState == GameState.Paused) {
                         if (pausePanel != null) {
                             pausePanel.SetActive(false);
                         }
