@@ -12,7 +12,7 @@ public class ScorePanel : MonoBehaviour {
     }
 
     public void SetScore(int score) {
-        scoreTxt.text = score + string.Empty;
+        scoreTxt.text = score.ToString();
 
     }
 }

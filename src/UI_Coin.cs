@@ -16,6 +16,6 @@ public class UI_Coin : MonoBehaviour {
     }
 
     public void UpdateCoin() {
-        coinTxt.text = DataScript.coin + string.Empty;
+        coinTxt.text = DataScript.coin.ToString();
     }
 }
